@@ -301,7 +301,7 @@ public class Enemy : MonoBehaviour {
 		if(nameState == NameState.Turtle)
 		{
 			shellObj = (Instantiate(shell, transform.position, transform.rotation) as Transform).gameObject;
-			shellObj.GetComponent< Rigidbody >().AddForce(new Vector3( Random.Range(-2, 1), 2 , 0) * 1000);
+			shellObj.GetComponent< Rigidbody2D >().AddForce(new Vector3( Random.Range(-2, 1), 2 , 0) * 1000);
 			Destroy(gameObject);
 		}else if(nameState == NameState.Creep)
 		{
