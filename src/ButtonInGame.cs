@@ -34,6 +34,10 @@ public class ButtonInGame : MonoBehaviour {
 			// Next loads the following build index, Menu loads scene 1 and Replay reloads the
 			// current scene.
 			Application.LoadLevel(Application.loadedLevel + 1);
+		}else if(state == State.Pause)
+		{
+			PlayerController pc = GameObject.Find("teemo").GetComponent<PlayerController>();
+			pc.isPause = !pc.isPause;
 		}
 	}
 } 
