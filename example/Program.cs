@@ -170,6 +170,7 @@ public static class Host {
 
 		GameObject hero = Make(null, "teemo", "Player", 0, 0, typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(BoxCollider2D), typeof(PlayerController));
 		PlayerController player = hero.GetComponent<PlayerController>();
+		player.statePlayer = PlayerController.StatePlayer.SmallPlayer;
 		Probes(player, ("botLeft", -0.2f, -0.4f), ("groundLeft", -0.2f, -0.6f), ("botRight", 0.2f, -0.4f), ("groundRight", 0.2f, -0.6f), ("right", 0.3f, 0f), ("rightEnd", 0.6f, 0f), ("posShot", 0.4f, 0f));
 		Make(hero.transform, "Foot", "Foot", 0, -0.5f, typeof(BoxCollider2D));
 		Make(hero.transform, "Body", "Body", 0, 0, typeof(BoxCollider2D));

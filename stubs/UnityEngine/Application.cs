@@ -32,6 +32,7 @@ public static class Application {
 	// For the host: destroys the scene and builds scene index at once.
 	public static void LoadLevelNow (int index)
 	{
+		pendingLevel = -1;
 		if (!sceneBuilders.ContainsKey(index))
 		{
 			Debug.Log("Scene " + index + " is not in the build");
@@ -71,12 +72,7 @@ public static class Application {
 		destroys.RemoveAll(d => d.wait <= 0);
 		foreach (var d in gone)
 			d.target.DestroyNow();
-		if (pendingLevel >= 0)
-		{
-			int index = pendingLevel;
-			pendingLevel = -1;
-			LoadLevelNow(index);
-		}
+		if (pendingLevel >= 0) LoadLevelNow(pendingLevel);
 	}
 
 	static IEnumerable<MonoBehaviour> Scripts ()
