@@ -208,7 +208,7 @@ public static class Host {
 			("Creep", Enemy.NameState.Creep, Enemy.ActivityState.Walk, 11f, 0f),
 			("FlyTurtle", Enemy.NameState.Turtle, Enemy.ActivityState.Fly, 20f, 0f),
 			("Nhim", Enemy.NameState.Nhim, Enemy.ActivityState.Walk, 23f, 0f),
-			("ChuonChuon", Enemy.NameState.ChuonChuon, Enemy.ActivityState.Fly, 25f, 2f),
+			("ChuonChuon", Enemy.NameState.ChuonChuon, Enemy.ActivityState.Walk, 25f, 2f),
 			("BigBoss", Enemy.NameState.BigBoss, Enemy.ActivityState.Stay, 27f, 0f) })
 		{
 			bool round = kind == Enemy.NameState.Creep || kind == Enemy.NameState.BigBoss;

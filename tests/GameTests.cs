@@ -275,17 +275,20 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void AStompBouncesTheHeroKillsACreepAndLeavesATurtlesShell ()
+	public void AStompBouncesTheHeroKillsACreepOrAChuonChuonAndLeavesATurtlesShell ()
 	{
 		Load(2);
 		Run("hit Foot Creep");
 		Assert.Equal(8f, Velocity("teemo").y);
-		Run("hit Foot Turtle", "frames");
+		Run("hit Foot Turtle", "hit Foot ChuonChuon", "frames");
 		Assert.Equal("CreepDie", Get<SpriteRenderer>("Creep").sprite.name);
+		Assert.Equal(1f, GameObject.Find("ChuonChuon").transform.position.y);
 		Assert.Null(GameObject.Find("Turtle"));
 		Assert.Equal(1, Count("Shell(Clone)"));
 		Run("frames 31");
 		Assert.Null(GameObject.Find("Creep"));
+		Run("frames 31");
+		Assert.Null(GameObject.Find("ChuonChuon"));
 	}
 
 	[Fact]
