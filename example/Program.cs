@@ -189,7 +189,7 @@ public static class Host {
 
 		Make(null, "EasyTouch", null, 0, 0, typeof(EasyTouch));
 		foreach (string name in new[] { "ButtonRight", "ButtonLeft", "ButtonJump", "ButtonShot" })
-			Make(null, name, null, 0, -3, typeof(BoxCollider2D));
+			Make(null, name, null, 0, -3);
 		UnityEngine.UI.Button ulti = Make(null, "BtUlti", "BtUlti", 0, -3, typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>();
 		foreach (LabelScript.State state in Enum.GetValues<LabelScript.State>())
 			Make(null, state + "Label", null, 0, 4, typeof(UILabel), typeof(LabelScript)).GetComponent<LabelScript>().state = state;
