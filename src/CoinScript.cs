@@ -8,13 +8,12 @@ public class CoinScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	
+		StartCoroutine (KillCoin ());
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		transform.Translate (0f, 0.1f, 0f);
-		StartCoroutine (KillCoin ());
 	}
 
 	/// <summary>

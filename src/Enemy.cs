@@ -175,6 +175,7 @@ public class Enemy : MonoBehaviour {
 				{
 					gameObject.GetComponent<SpriteRenderer>().sprite = Turtle;
 					activityState = ActivityState.Walk;
+					isJump = false;
 					col.transform.parent.SendMessage("AddForceJump");					
 				}else 
 				{

@@ -277,7 +277,6 @@ public class PlayerController : MonoBehaviour {
 				if(statePlayer==StatePlayer.SmallPlayer)
 				{
 					Debug.Log("vao 2");
-					Singletone<AndroidAdMobController>.instance.ShowInterstitialAd();
 					isDead = true;
 					moveDirection.y =1.4f;
 					gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(0,300));

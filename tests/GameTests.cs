@@ -168,18 +168,21 @@ public class GameTests {
 	}
 
 	[Theory]
-	[InlineData("Creep", 1, 2)]
-	[InlineData("Creep", 2, 1)]
-	[InlineData("Bomp", 3, 4)]
-	[InlineData("Bomp", 4, 1)]
-	[InlineData("Laser", 3, 4)]
-	[InlineData("BossBullet(Clone)", 3, 4)]
-	public void TheDieCounterResetsAt3AfterEnemiesAndAt5AfterTraps (string killer, int before, int after)
+	[InlineData("Creep", 1, 2, 0)]
+	[InlineData("Creep", 2, 1, 1)]
+	[InlineData("Bomp", 3, 4, 0)]
+	[InlineData("Bomp", 4, 1, 1)]
+	[InlineData("Laser", 3, 4, 0)]
+	[InlineData("BossBullet(Clone)", 3, 4, 0)]
+	public void TheDieCounterResetsAt3AfterEnemiesAndAt5AfterTrapsWithOneAd (string killer, int before, int after, int ads)
 	{
 		PlayerController hero = Load(2, die: before);
+		int shown = 0;
+		Singletone<AndroidAdMobController>.instance.addEventListener("on_interstitial_ad_opened", () => shown++);
 		Run("frames 125", "hit teemo " + killer);
 		Assert.True(hero.isDead);
 		Assert.Equal(after, PlayerPrefs.GetInt("Die"));
+		Assert.Equal(ads, shown);
 	}
 
 	[Fact]
@@ -246,8 +249,10 @@ public class GameTests {
 		Load(2);
 		Run("frames 10");
 		Assert.Equal(0, PlayerController.score);
-		Run("frames 10");
+		// A longer frame ends the wait once, however many frames came before it.
+		Application.RunFrame(0.1f);
 		Assert.Equal(1, PlayerController.score);
+		Assert.Equal(1, Count("coinParticle(Clone)"));
 		Assert.Null(GameObject.Find("BrickCoin"));
 	}
 
@@ -298,6 +303,10 @@ public class GameTests {
 		Run("hit Foot FlyTurtle", "frames");
 		Assert.Equal(Enemy.ActivityState.Walk, Get<Enemy>("FlyTurtle").activityState);
 		Assert.Equal("Turtle", Get<SpriteRenderer>("FlyTurtle").sprite.name);
+		// Landed: the walker no longer hops.
+		Get<Rigidbody2D>("FlyTurtle").velocity = new Vector2(0, 0);
+		Run("frames");
+		Assert.Equal(0f, Velocity("FlyTurtle").y);
 		Run("hit Foot Nhim");
 		Assert.True(hero.isDead);
 	}
