@@ -378,6 +378,7 @@ public class PlayerController : MonoBehaviour {
 				GetComponent<AudioSource>().Play();
 				statePlayer = StatePlayer.SmallPlayer;
 				hasMushroom = false;
+				ChangeForm();
 				GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x,5f);
 				isInvicible = true;
 			}
@@ -411,6 +412,7 @@ public class PlayerController : MonoBehaviour {
 				GetComponent<AudioSource>().Play();
 				statePlayer = StatePlayer.SmallPlayer;
 				hasMushroom = false;
+				ChangeForm();
 				isInvicible = true;
 			}
 		}
@@ -459,7 +461,7 @@ public class PlayerController : MonoBehaviour {
 			case "ButtonLeft":
 				isMove = true;
 				
-				if(Mathf.Abs(gameObject.GetComponent<Rigidbody2D>().velocity.x) < maxSpeed)
+				if(gameObject.GetComponent<Rigidbody2D>().velocity.x > -maxSpeed)
 				{
 					gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(-1*maxSpeed,gameObject.GetComponent<Rigidbody2D>().velocity.y);
 				}
