@@ -132,8 +132,8 @@ public class Enemy : MonoBehaviour {
 				if(cdTime <= 0)
 				{
 					objBossBullet =  Instantiate(BossBullet, PoitFirePos.transform.position, Quaternion.identity) as GameObject;
-					Vector3 a = (player.gameObject.transform.position - PoitFirePos.transform.position);
-					objBossBullet.GetComponent<Rigidbody2D>().AddForce(a*30);
+					Vector3 offset = (player.gameObject.transform.position - PoitFirePos.transform.position);
+					objBossBullet.GetComponent<Rigidbody2D>().AddForce(offset*30);
 					cdTime = 2;
 				}
 			}

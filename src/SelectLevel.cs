@@ -11,8 +11,8 @@ public class SelectLevel : MonoBehaviour {
 		// their id holds a nonzero value.
 		if (id != 1 && PlayerPrefs.GetInt("" + id ) != 0) 
 		{
-			foreach(Transform a in lockObj.transform)
-			a.gameObject.SetActive(false);
+			foreach(Transform trans in lockObj.transform)
+			trans.gameObject.SetActive(false);
 				}
 
 	}
